@@ -1,0 +1,13 @@
+namespace GoogleMobileAds.Api
+{
+
+  using System;
+
+  /// <summary>
+  /// Ad failed to load event arguments.
+  /// </summary>
+  public class AdFailedToLoadEventArgs : EventArgs
+  {
+        public string Message { get; set; }
+  }
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.Advertisements;
+
+public class OnSpawn : MonoBehaviour
+{
+    public Transform right;
+    public Transform left;
+
+    private void OnEnable()
+    {
+        Vector2 v = Resolution.CameraSize;
+        right.localPosition = new Vector3( v.x - 0.2f, 0, 0 );
+        left.localPosition = new Vector3( -v.x + 0.2f, 0, 0 );
+    }
+}
