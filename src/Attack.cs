@@ -44,6 +44,11 @@ public class Attack : MonoBehaviour
         SetNoAttack();
         character.anim.skillState.isLastATHit = true;
         character.anim.skillState.isLastATMiss = false;
+        // Both still unhurt: the player's blow is the first of the fight.
+        if ( character.characterType == CharacterType.Player && character.curHealth >= character.maxHealth && e.curHealth >= e.maxHealth )
+        {
+            GameController.ins.isFirstStrike = true;
+        }
         float randomCrit = UnityEngine.Random.value;
         float multiplier = 1;
         if ( randomCrit <= character.critRate )

@@ -1,3 +1,4 @@
+using DemoObserver;
 using UnityEngine;
 
 /// <summary>

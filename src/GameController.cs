@@ -1,6 +1,5 @@
 using DemoObserver;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class GameController : MonoBehaviour
 {

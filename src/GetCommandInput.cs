@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DemoObserver;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

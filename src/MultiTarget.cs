@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DemoObserver;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 public class MultiTarget : MonoBehaviour {
     public static MultiTarget ins;

@@ -89,6 +89,12 @@ public class Player : Entity
         }
 
         anim.skeleAnim.ClearState();
+        anim.skeleAnim.skeleton.SetSkin(weaponSkin.skinName);
+        anim.skeleAnim.skeleton.SetSlotsToSetupPose();
+        anim.animator.runtimeAnimatorController = weaponSkin.controller;
+        anim.damageData = weaponSkin.damageData;
+        anim.prefix = weaponSkin.prefix;
+        anim.ChangeAudioType(weaponSkin.prefix);
         anim.animator.SetTrigger("IsIdle");
         // Option slots used: 1 health, 2 crit damage, 3 crit rate, 4 damage; 5-8 add part damage,
         // 9-12 reduce part damage, 13-14 weapon bonuses, 15 extra coins on a win.

@@ -1,0 +1,26 @@
+public enum EventID
+{
+    OnAttackInput,
+    OnMoveInput,
+    OnMoveInputUp,
+    OnShowCritical,
+    OnUpdateHealth,
+    OnPlayCampaignGame,
+    OnCampaignModeWin,
+    OnCampaignModeLose,
+    OnWaitTFightCampaign,
+    OnPlaySurvivalMode,
+    OnSurvivalWin,
+    OnSurvivalLose,
+    OnWaitToFightSurvival,
+    OnPlayBossMode,
+    OnBossModeWin,
+    OnBossModeLose,
+    OnWaitToFightBossMode,
+    OnEndGame,
+    OnBuySkin,
+    OnBuyItem,
+    OnInvenItemChange,
+    OnChangeItemShop,
+    OnWeaponSkinChange
+}

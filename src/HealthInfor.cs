@@ -1,0 +1,6 @@
+public class HealthInfor
+{
+    public float maxHealth;
+    public float curHealth;
+    public CharacterType type;
+}
