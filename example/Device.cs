@@ -147,7 +147,24 @@ public partial class Scene
                 text.AppendLine(string.Format(CultureInfo.InvariantCulture, "fighter {0}: health {1:0.#}/{2:0.#} playing {3}",
                     go.name, entity.curHealth, entity.maxHealth, animator.LastTrigger));
             }
+            else if (go.GetComponent<GraphicAnimationShow>() != null && go.activeInHierarchy)
+            {
+                text.AppendLine("preview playing " + go.GetComponent<Animator>().LastTrigger);
+            }
         }
+        var music = new List<string>();
+        foreach (var go in Engine.SceneObjects())
+        {
+            var source = go.GetComponent<AudioSource>();
+            if (source != null && source.isPlaying)
+            {
+                music.Add(source.clip.name);
+            }
+        }
+        text.AppendLine("music: " + (music.Count > 0 ? string.Join(" ", music) : "off"));
+        var sounds = AudioSource.Log.FindAll(s => s.StartsWith("oneshot:")).ConvertAll(s => s.Substring(8));
+        AudioSource.Log.Clear();
+        text.AppendLine("sounds since last screen: " + (sounds.Count > 0 ? string.Join(" ", sounds) : "none"));
         return text.ToString();
     }
 

@@ -208,6 +208,7 @@ public partial class Scene
         var go = UI(name, parent);
         Add<Image>(go).raycastTarget = false;
         var button = Add<Button>(go);
+        button.onClick.AddListener(() => AudioManager.instance.PlayBtnClick());
         if (onClick != null)
         {
             button.onClick.AddListener(onClick);

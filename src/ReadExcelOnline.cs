@@ -5,6 +5,9 @@ using UnityEngine.Events;
 
 public class ReadExcelOnline
 {
+    /// <summary>Start of the sheet's address; runs and tests point it at this machine.</summary>
+    public static string Host = "https://docs.google.com";
+
     /// <summary>
     /// Lấy thông tin bảng Excel online, dạng có thể chỉnh sửa
     /// </summary>
@@ -45,7 +48,7 @@ public class ReadExcelOnline
     /// <param name="callBack"></param>
     public static void LoadWebClient(string id, string gridId, Action<string> callBack)
     {
-        string url = @"https://docs.google.com/spreadsheet/ccc?key="+ id + "&usp=sharing&output=csv&id=KEY&gid="+gridId;
+        string url = Host + @"/spreadsheet/ccc?key="+ id + "&usp=sharing&output=csv&id=KEY&gid="+gridId;
         LoadWebClient3(url, callBack);
     }
 
