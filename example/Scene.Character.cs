@@ -20,8 +20,43 @@ public partial class Scene
         show.comboData = combos;
         show.prefix = "Is";
         show.isCenterMap = true;
-        Add<SkillState>(preview);
+        var anim = Add<AnimationDelegate>(preview);
+        anim.skeleAnim = show.graphic;
+        anim.animator = show.animator;
+        anim.skillState = Add<SkillState>(preview);
+        anim.rightHand = HitPoint(preview, "RightHand", 0, 0);
+        anim.leftHand = HitPoint(preview, "LeftHand", 0, 0);
+        anim.leg = HitPoint(preview, "LegHit", 0, 0);
+        // Opening the screen hooks the preview's animation events, so its combos end and chain.
+        ui.homePageUI.transform.Find("Character").GetComponent<Button>().onClick.AddPersistentListener(anim, "ChangeEvent");
         var controller = Add<PlayerController>(preview);
         controller.comboData = combos;
+        controller.animDelegate = anim;
+
+        ComboButton("ShowPunch", show, Command.Attack);
+        ComboButton("ShowKick", show, Command.Kick);
+        ComboButton("ShowDoubleAttack", show, Command.Forward, Command.Attack, Command.Attack);
+        ComboButton("ShowDoubleMove", show, Command.Forward, Command.Forward);
+
+        var list = Add<ScrollRect>(UI("ComboList", ui.characterUI));
+        list.content = (RectTransform)UI("ComboContent", list.gameObject).transform;
+        for (int i = 0; i < combos.comboDatas.Count; i++)
+        {
+            Add<Image>(UI(i.ToString(), list.content.gameObject));
+        }
+        var current = Add<GetCurrentItem>(list.gameObject);
+        current.m_Raycaster = Add<GraphicRaycaster>(list.gameObject);
+        current.pointer = list.transform;
+        current.controller = controller;
+        current.data = combos;
+        current.btnShow = Btn("PlayCombo", ui.characterUI);
+        list.onValueChanged.AddPersistentListener(current, "ChangeValue");
+    }
+
+    private static void ComboButton(string name, GraphicAnimationShow show, params Command[] coms)
+    {
+        var item = Add<GraphicItemShow>(Btn(name, show.transform.parent.gameObject).gameObject);
+        item.anim = show;
+        item.coms = new List<Command>(coms);
     }
 }

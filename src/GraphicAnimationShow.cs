@@ -62,6 +62,7 @@ public class GraphicAnimationShow : MonoBehaviour
         // Any other completion returns to idle.
         if (animerNamePrefix == "_move_forward1" && isNext == true)
         {
+            isNext = false;
             animator.SetTrigger("DoubleMoveForward");
         }
         else

@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+public class CharacterTests
+{
+    [Fact]
+    public void CharacterScreenPlaysCombosOnThePreview()
+    {
+        var scene = Start.Scene();
+        scene.Run("tap Character");
+        float opened = Time.time;
+        var preview = scene.FindActive<Animator>("Preview");
+
+        scene.Run("tap ShowKick");
+        Assert.Equal("IsKick", preview.LastTrigger);
+        scene.Wait(0.6f);
+        Assert.Equal("IsIdle", preview.LastTrigger);
+        scene.Run("tap ShowPunch");
+        Assert.Equal("IsPunch", preview.LastTrigger);
+        scene.Wait(0.6f);
+
+        // The list's button plays the entry under the pointer, each time it is tapped.
+        scene.Run("scroll ComboList 0.4");
+        scene.Run("tap PlayCombo");
+        Assert.Equal("Is_forward1", preview.LastTrigger);
+        scene.Wait(0.6f);
+        Assert.Equal("IsIdle", preview.LastTrigger);
+        scene.Run("scroll ComboList 0.6");
+        scene.Run("tap PlayCombo");
+        Assert.Equal("IsJump", preview.LastTrigger);
+        scene.Wait(0.6f);
+        Assert.Equal("IsIdle", preview.LastTrigger);
+
+        // A random combo comes 3.5 to 5 s after the last one (the first played on opening).
+        while (preview.LastTrigger == "IsIdle" && Time.time - opened < 6)
+        {
+            scene.Wait(Scene.Frame);
+        }
+        Assert.InRange(Time.time - opened, 3.5f, 5.05f);
+        Assert.Contains(preview.LastTrigger, new[] { "IsPunch", "Is_forward1", "IsBackAttack", "IsKick" });
+        Assert.Contains("preview playing " + preview.LastTrigger, scene.Screen());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void PreviewChainsTheDoubleAttackAndTheDoubleMoveThenIdles()
+    {
+        var scene = Start.Scene();
+        scene.Run("tap Character");
+        var preview = scene.FindActive<Animator>("Preview");
+
+        scene.Run("tap ShowDoubleAttack");
+        Assert.Equal("Is_forward1", preview.LastTrigger);
+        scene.Wait(0.3f);
+        Assert.Equal("DoubleForwardAttack", preview.LastTrigger);
+        scene.Wait(0.5f);
+        Assert.Equal("IsIdle", preview.LastTrigger);
+
+        scene.Run("tap ShowDoubleMove");
+        scene.Wait(0.3f);
+        Assert.Equal("Is_move_forward1", preview.LastTrigger);
+        scene.Wait(0.25f);
+        Assert.Equal("DoubleMoveForward", preview.LastTrigger);
+        scene.Wait(0.5f);
+        Assert.Equal("IsIdle", preview.LastTrigger);
+
+        // The double move used up its follow-up: a plain forward attack from the list stays single.
+        scene.Run("scroll ComboList 0.4");
+        scene.Run("tap PlayCombo");
+        scene.Wait(0.3f);
+        Assert.Equal("Is_forward1", preview.LastTrigger);
+        scene.Wait(0.3f);
+        Assert.Equal("IsIdle", preview.LastTrigger);
+        Assert.Empty(Engine.Errors);
+    }
+}
