@@ -66,8 +66,12 @@ public partial class Scene
                 var scroll = space > 0 ? FindActive<ScrollRect>(arg.Substring(0, space)) : null;
                 if (scroll != null && float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out float p))
                 {
+                    // A drag moves the list for a frame, as a finger does.
+                    scroll.velocity = Vector2.right;
                     scroll.horizontalNormalizedPosition = p;
-                    return Step();
+                    Step();
+                    scroll.velocity = Vector2.zero;
+                    return "";
                 }
                 return "no active scroll list " + arg + "\n";
             case "wait":

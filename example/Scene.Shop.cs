@@ -14,6 +14,10 @@ public partial class Scene
     {
         ui.shopUI = UI("ShopPanel", mainUI, false);
         var shop = Add<ShopManager>(ui.shopUI);
+        var lists = Add<ShopList>(ui.shopUI);
+        var raycaster = Add<GraphicRaycaster>(ui.shopUI);
+        weapons.weaponDatas.ForEach(w => w.icon = new Sprite(w.name));
+        items.data.ForEach(i => i.icon = new Sprite(i.itemName));
         Btn("CloseShop", ui.shopUI, ui.ShowMainPage);
         Btn("Packs", ui.homePageUI, shop.ShowPackShop);
         Btn("Gems", ui.homePageUI, shop.ShowGemShop);
@@ -43,6 +47,13 @@ public partial class Scene
         preview.graphic = Add<SkeletonAnimation>(preview.gameObject);
         preview.skinData = weapons;
         shop.uiPlayer = preview;
+        lists.skinContent = ScrollList("SkinList", shop.skinShop, raycaster, ShopTabType.Skin).content;
+        var skinItem = Entry("SkinItem", out var singleIcon);
+        var itemUI = Add<ItemUI>(skinItem);
+        itemUI.singleIcon = singleIcon;
+        itemUI.icon1 = Pic("Icon1", skinItem);
+        itemUI.icon2 = Pic("Icon2", skinItem);
+        lists.skinItem = itemUI;
         shop.skinNameText = Label("SkinName", shop.skinShop);
         shop.buySkinCoinBtn = Btn("BuySkinCoin", shop.skinShop);
         shop.skinCostTxt = Label("SkinCost", shop.buySkinCoinBtn.gameObject);
@@ -52,6 +63,8 @@ public partial class Scene
         shop.currentEquip = Label("CurrentEquip", shop.skinShop);
 
         shop.itemShop = UI("ItemShop", shop.normalShop, false);
+        lists.itemScroll = ScrollList("ItemList", shop.itemShop, raycaster, ShopTabType.Item);
+        itemPooler.pools = new List<Pooler> { new Pooler { type = PoolType.ShopItem, prefab = Entry("ShopItem", out _) } };
         shop.itemInfor = UI("ItemCard", shop.itemShop);
         shop.itemName = Label("ItemName", shop.itemInfor);
         shop.boxItem = Pic("ItemBox", shop.itemInfor);
@@ -87,6 +100,33 @@ public partial class Scene
             PackItem(content, "Gems1200", new Pack { gemCount = 1200, skinIndex = -1 }),
         };
         return shop;
+    }
+
+    /// <summary>
+    /// A list that shows the entry under its pointer (at the list's own position) on every move.
+    /// </summary>
+    private static ScrollRect ScrollList(string name, GameObject parent, GraphicRaycaster raycaster, ShopTabType type)
+    {
+        var scroll = Add<ScrollRect>(UI(name, parent));
+        scroll.content = (RectTransform)UI("Content", scroll.gameObject).transform;
+        var current = Add<GetCurrentIndexItem>(scroll.gameObject);
+        current.m_Raycaster = raycaster;
+        current.pointer = UI("Pointer", scroll.gameObject).transform;
+        current.type = type;
+        scroll.onValueChanged.AddPersistentListener(current, "ChangeValue");
+        return scroll;
+    }
+
+    /// <summary>
+    /// A list entry prefab: its frame takes the pointer's raycast, its icon does not.
+    /// </summary>
+    private static GameObject Entry(string name, out Image icon)
+    {
+        var entry = GameObject.CreatePrefab(name);
+        entry.AddComponent<RectTransform>();
+        icon = Pic("Icon", entry);
+        Add<Image>(entry);
+        return entry;
     }
 
     /// <summary>
@@ -132,7 +172,14 @@ public partial class Scene
         inventory.showHelmetbtn = Btn("HelmetTab", ui.inventoryUI);
         inventory.showArmorBtn = Btn("ArmorTab", ui.inventoryUI);
         inventory.showBootBtn = Btn("BootTab", ui.inventoryUI);
-        inventory.itemIven = UI("OwnedItems", ui.inventoryUI);
+        var owned = Add<ScrollRect>(UI("OwnedItems", ui.inventoryUI));
+        owned.content = (RectTransform)UI("Content", owned.gameObject).transform;
+        Add<InvenItemList>(owned.content.gameObject);
+        inventory.itemIven = owned.gameObject;
+        var entry = Entry("OwnedItem", out _);
+        Label("Level", entry);
+        Add<Button>(entry);
+        root.GetComponentInChildren<ItemPooler>().pools.Add(new Pooler { type = PoolType.InvenItem, prefab = entry });
 
         var info = UI("ItemInfo", ui.inventoryUI, false);
         inventory.informationShow = info;

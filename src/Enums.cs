@@ -22,7 +22,7 @@ public enum GameMode { Campaign, Survival, BossMode }
 
 public enum WeaponType { Near, Normal, Far }
 
-public enum PoolType { ShopItem }
+public enum PoolType { ShopItem, InvenItem }
 
 public enum ShopTabType { Skin, Item }
 

@@ -42,5 +42,15 @@ public class GetCurrentIndexItem : MonoBehaviour
 
     private void ShowInfor(int index)
     {
+        int maxLevel = GameManager.ins.GetMaxCampaignLevelPass();
+        if (type == ShopTabType.Skin)
+        {
+            ShopManager.ins.ShowSkinInfor(index, maxLevel >= (GameManager.ins.weaponData.weaponDatas[index].levelCondition - 1));
+        }
+        else
+        {
+            Item item = GameManager.ins.itemData.data[index];
+            ShopManager.ins.ShowItemInfor(item.type, item.index, maxLevel >= (item.conditionUnlock - 1));
+        }
     }
 }

@@ -382,9 +382,7 @@ public class InventoryManager : MonoBehaviour
         {
             skin.sprite = skinData.weaponDatas[skindIndex].icon;
             skin.SetNativeSize();
-            // Multiplies rather than assigns, so each call scales the skin further from its
-            // current size.
-            skin.transform.localScale *= skinData.weaponDatas[skindIndex].scaler;
+            skin.transform.localScale = Vector3.one * skinData.weaponDatas[skindIndex].scaler;
         }
         else
         {

@@ -14,7 +14,14 @@ public class ItemUI : MonoBehaviour
    	private Weapon curWeapon;
     public void SetUp(Weapon weapon, int index)
     {
-    
+        this.index = index;
+        curWeapon = weapon;
+        icon1.gameObject.SetActive(weapon.isTwoWeapon);
+        icon2.gameObject.SetActive(weapon.isTwoWeapon);
+        singleIcon.gameObject.SetActive(!weapon.isTwoWeapon);
+        icon1.sprite = weapon.icon;
+        icon2.sprite = weapon.icon;
+        singleIcon.sprite = weapon.icon;
     }
 
 }

@@ -447,7 +447,7 @@ public class ShopManager : MonoBehaviour
                 buySkinCoinBtn.gameObject.SetActive(false);
                 buySkinGemBtn.gameObject.SetActive(false);
                 currentEquip.gameObject.SetActive(true);
-
+                currentEquip.text = "Current Equipment";
             });
             noBtn.onClick.AddListener(HidePopupBuy);
         }
@@ -570,6 +570,7 @@ public class ShopManager : MonoBehaviour
         buySkinCoinBtn.gameObject.SetActive(false);
         buySkinGemBtn.gameObject.SetActive(false);
         currentEquip.gameObject.SetActive(true);
+        currentEquip.text = "Current Equipment";
     }
     #endregion
     #region Buy Popup
