@@ -69,21 +69,21 @@ public class OnCampaignLoseUI: MonoBehaviour {
         OnLoseAll();
     }
     
-    /// <summary>
-    /// The balance is saved without refreshing the coin display.
-    /// </summary>
     private void OnLoseAll()
     {
         int coinAdd = total;
         int curCoin = GameManager.ins.GetCoin();
         curCoin += coinAdd;
         GameManager.ins.SetCoin(curCoin);
+        UIManager.ins.ChangeCoin(curCoin);
     }
 
     private void Retry()
     {
         AudioManager.instance.StopAudio();
         gameObject.SetActive(false);
+        CampaignController.ins.playerWinCount = 0;
+        CampaignController.ins.enemyWinCount = 0;
         this.PostEvent(EventID.OnPlayCampaignGame);
     }
     /// <summary>
