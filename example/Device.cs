@@ -25,6 +25,20 @@ public partial class Scene
     /// </summary>
     public string Run(string line)
     {
+        // A script that throws is logged and the run goes on, as in Unity.
+        try
+        {
+            return RunCommand(line);
+        }
+        catch (Exception e)
+        {
+            Engine.Errors.Add(e);
+            return "error: " + e.Message + "\n";
+        }
+    }
+
+    private string RunCommand(string line)
+    {
         string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
