@@ -161,9 +161,19 @@ public partial class Scene
         environment.laser = Hazard("Laser");
     }
 
+    /// <summary>
+    /// A hazard prefab whose trigger covers the player's body at its stand (x -0.6), seen from the
+    /// world or from the camera it may be parented to.
+    /// </summary>
     private static GameObject Hazard(string name)
     {
-        return GameObject.CreatePrefab(name);
+        var hazard = GameObject.CreatePrefab(name);
+        hazard.transform.position = new Vector3(-0.6f, 1f, 0);
+        var collider = Add<CircleCollider2D>(hazard);
+        collider.radius = 0.3f;
+        collider.isTrigger = true;
+        Add<EnvironmentDamage>(hazard);
+        return hazard;
     }
 
     #region Building blocks

@@ -123,9 +123,8 @@ public class BossModeController : MonoBehaviour
             p_Controller = tmp.GetComponent<GetCommandInput>();
             playerCache = tmp;
             GameController.ins.playerCache = tmp;
-            GameController.ins.p_Pos = p_Pos;
-
             p_Pos = tmp.transform.position;
+            GameController.ins.p_Pos = p_Pos;
             p_Controller.enabled = false;
         }
 
@@ -158,9 +157,8 @@ public class BossModeController : MonoBehaviour
             bossCache = tmp;
             e_Controller = tmp.GetComponent<ShortATAI>();
             GameController.ins.bossCache = tmp;
-            GameController.ins.e_Pos = e_Pos;
-
             e_Pos = tmp.transform.position;
+            GameController.ins.e_Pos = e_Pos;
             e_Controller.enabled = false;
 
         }

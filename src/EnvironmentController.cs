@@ -74,8 +74,7 @@ public class EnvironmentController : MonoBehaviour
     public GameObject laser;
 
     /// <summary>
-    /// An unknown code leaves index 0, so no hazard and zero damage. Flags are never cleared here,
-    /// so a later call adds to the earlier ones.
+    /// An unknown code leaves index 0, so no hazard and zero damage.
     /// </summary>
     public void SetEnvironment(string e, int level)
     {
@@ -131,7 +130,7 @@ public class EnvironmentController : MonoBehaviour
 
     /// <summary>
     /// Only the last spawned object is tracked, so a second hazard would replace the reference and
-    /// never be destroyed here.
+    /// never be destroyed here. The flags are cleared so no ban carries into a later fight.
     /// </summary>
     public void StopEnvironment()
     {
@@ -139,6 +138,7 @@ public class EnvironmentController : MonoBehaviour
         {
             Destroy(curObj);
         }
+        isHeatGround = isCua = isWallSpike = isThunder = isCantBlock = isCantJump = isIceSpike = isMagicSpike = isLaze = false;
     }
 
 

@@ -69,17 +69,9 @@ public class OnBossWin: MonoBehaviour {
         total = ShowBossUI.ins.coinPrize * GameManager.ins.heSo;
         missionText.text = (total) + string.Empty;
         
-        // The 25-coin prize needs a zero enemy win count, and that count is read from the campaign
-        // controller.
-        if (CampaignController.ins.enemyWinCount == 0)
-        {
-            prizeText.text = (25).ToString();
-            total += 25;
-        }
-        else
-        {
-            prizeText.text = 0.ToString();
-        }
+        // A boss fight is one round, so a win always lost none and pays the 25-coin prize.
+        prizeText.text = (25).ToString();
+        total += 25;
         perfectText.text = 0.ToString();
         if (GameController.ins.isFirstStrike)
         {

@@ -178,6 +178,7 @@ public class OnPlayManager : MonoBehaviour
     public void SetDefaultBossHealthBar(float percent)
     {
         lastAmount = percent;
+        bossHealthAmount = percent;
         var curIndex = 0;
         for (int i = 0; i < 5; i++)
         {
@@ -336,9 +337,8 @@ public class OnPlayManager : MonoBehaviour
     
     private float bossHealthAmount = 1;
     /// <summary>
-    /// Each frame lerps only part way from the start value toward the target, and that part depends
-    /// on frame time. After the loop the stored amount is set to the target, and a target of 0 ends
-    /// the fight.
+    /// Eases the banded bar from the start value to the target over about 0.25 s. After the loop the
+    /// stored amount is set to the target, and a target of 0 ends the fight.
     /// </summary>
     private IEnumerator BossHealthControl(float amount, CharacterType type)
     {
@@ -347,7 +347,7 @@ public class OnPlayManager : MonoBehaviour
         while (i < 1)
         {
             i += Time.deltaTime * 4f;
-            var newAmount = Mathf.Lerp(curAmount, amount, Time.deltaTime * 10);
+            var newAmount = Mathf.Lerp(curAmount, amount, i);
             SetBossHealth(newAmount);
             yield return null;
         }
