@@ -89,6 +89,12 @@ public class AnimationDelegate : MonoBehaviour
     private void OnStart(TrackEntry trackEntry)
     {
         string animName = trackEntry.animation.name;
+        // A killing blow sets its hit reaction after Dead's fall: a dead fighter keeps falling.
+        if (entity != null && entity.curHealth <= 0 && (animName == "IsGetHit" || animName == "IsJumpHit"))
+        {
+            animator.SetTrigger("IsFallOverDie");
+            return;
+        }
         AttackData data = damageData == null ? null : damageData.attacks.Find(s => s.animName == animName);
         isAttack = data != null;
         atType = AttackType.None;

@@ -180,7 +180,8 @@ public class Attack : MonoBehaviour
         {
             i += Time.deltaTime * ( speed ) * 3f;
             var cur = Time.timeScale;
-            Time.timeScale = Mathf.SmoothStep( 1f, 0.2f, Mathf.Clamp( i, 0f, 1f ) );
+            // A pause (timeScale 0) is left as it is.
+            if ( cur > 0 ) Time.timeScale = Mathf.SmoothStep( 1f, 0.2f, Mathf.Clamp( i, 0f, 1f ) );
             yield return null;
         }
         var j = 0.0f;
@@ -188,7 +189,7 @@ public class Attack : MonoBehaviour
         {
             j += Time.deltaTime * ( speed );
             var cur = Time.timeScale;
-            Time.timeScale = Mathf.SmoothStep( 0.2f, 1f, Mathf.Clamp( j, 0f, 1f ) );
+            if ( cur > 0 ) Time.timeScale = Mathf.SmoothStep( 0.2f, 1f, Mathf.Clamp( j, 0f, 1f ) );
             yield return null;
         }
     }

@@ -39,7 +39,10 @@ public class CampaignController : MonoBehaviour
 
 	public void PlayGame()
 	{
+		// The next round's SetUpData clears the skill state; the match's longest combo is kept.
+		int maxCombo = GetMaxCombo();
 		InstanceGameObject(curIndex);
+		playerCache.GetComponent<SkillState>().maxCombo = maxCombo;
 	}
 
 	public void PlayNewGame(int index)

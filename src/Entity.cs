@@ -103,7 +103,8 @@ public class Entity : MonoBehaviour, IHealth
         {
             i += Time.deltaTime * ( speed ) * 3f;
             var cur = Time.timeScale;
-            Time.timeScale = Mathf.SmoothStep( 1f, 0.2f, Mathf.Clamp( i, 0f, 1f ) );
+            // A pause (timeScale 0) is left as it is.
+            if ( cur > 0 ) Time.timeScale = Mathf.SmoothStep( 1f, 0.2f, Mathf.Clamp( i, 0f, 1f ) );
             yield return null;
         }
         var j = 0.0f;
@@ -111,7 +112,7 @@ public class Entity : MonoBehaviour, IHealth
         {
             j += Time.deltaTime * ( speed );
             var cur = Time.timeScale;
-            Time.timeScale = Mathf.SmoothStep( 0.2f, 1f, Mathf.Clamp( j, 0f, 1f ) );
+            if ( cur > 0 ) Time.timeScale = Mathf.SmoothStep( 0.2f, 1f, Mathf.Clamp( j, 0f, 1f ) );
             yield return null;
         }
     }
