@@ -451,6 +451,9 @@ public class OnPlayManager : MonoBehaviour
 
         StopAllCoroutines();
         this.PostEvent(EventID.OnEndGame);
+        // Leaving mid-fight ends the arena hazard and the fight music, as the result screens do.
+        EnvironmentController.ins.StopEnvironment();
+        MultiTarget.ins.HideBG();
         UIManager.ins.ShowHomePage();
     }
 }
