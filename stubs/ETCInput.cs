@@ -2,7 +2,7 @@
 // build, held by the host instead of a finger.
 // Host API: ETCInput.SetAxis(string name, float value) (e.g. "Horizontal", "Vertical"),
 // ETCInput.SetButton(string name, bool pressed) (e.g. "Punch", "Kick"). GetButton is true while held;
-// GetButtonDown/GetButtonUp are true during the first Tick after the press/release.
+// GetButtonUp is true during the first Tick after the release.
 using System.Collections.Generic;
 
 public static class ETCInput
@@ -10,11 +10,10 @@ public static class ETCInput
     private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
     private static readonly HashSet<string> held = new HashSet<string>();
     private static HashSet<string> heldLastFrame = new HashSet<string>();
-    private static HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
+    private static HashSet<string> up = new HashSet<string>();
 
     public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0f;
     public static bool GetButton(string buttonName) => held.Contains(buttonName);
-    public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
     public static bool GetButtonUp(string buttonName) => up.Contains(buttonName);
 
     public static void SetAxis(string axisName, float value) => axes[axisName] = value;
@@ -25,8 +24,6 @@ public static class ETCInput
 
     internal static void BeginFrame()
     {
-        down = new HashSet<string>(held);
-        down.ExceptWith(heldLastFrame);
         up = new HashSet<string>(heldLastFrame);
         up.ExceptWith(held);
         heldLastFrame = new HashSet<string>(held);
@@ -37,7 +34,6 @@ public static class ETCInput
         axes.Clear();
         held.Clear();
         heldLastFrame.Clear();
-        down.Clear();
         up.Clear();
     }
 }

@@ -1,8 +1,8 @@
 // Stand-in for the game's ad service (ManagerAds, the wrapper around the ad networks). No ad is
-// shown: the banner is a flag, an interstitial only counts, a rewarded video completes at once with
-// success. RemoveAds() is kept in PlayerPrefs ("RemoveAds" = 1); after it CanShowAds() is false and
-// banners and interstitials are no longer shown (rewarded videos still are).
-// Host-readable: IsShowBanner(), InterstitialCount, RewardedCount. Engine.Reset() drops the instance.
+// shown: the banner is a flag, an interstitial only reports whether it would be shown, a rewarded
+// video completes at once with success. RemoveAds() is kept in PlayerPrefs ("RemoveAds" = 1); after
+// it CanShowAds() is false and banners and interstitials are no longer shown (rewarded videos still are).
+// Host-readable: IsShowBanner(). Engine.Reset() drops the instance.
 using System;
 using UnityEngine;
 
@@ -14,9 +14,6 @@ public class ManagerAds
 
     public static ManagerAds Ins => ins ??= new ManagerAds();
     internal static void ResetService() => ins = null;
-
-    public int InterstitialCount { get; private set; }
-    public int RewardedCount { get; private set; }
 
     public bool CanShowAds() => PlayerPrefs.GetInt(RemoveAdsKey, 0) == 0;
 
@@ -34,13 +31,11 @@ public class ManagerAds
     public void ShowInterstitial(Action<bool> onClosed)
     {
         bool shown = CanShowAds();
-        if (shown) InterstitialCount++;
         onClosed?.Invoke(shown);
     }
 
     public void ShowRewardedVideo(Action<bool> onComplete)
     {
-        RewardedCount++;
         onComplete?.Invoke(true);
     }
 }

@@ -17,7 +17,6 @@ namespace UnityEngine.Purchasing
     {
         [Serializable] public class OnPurchaseCompletedEvent : UnityEvent<Product> { }
 
-        public string productId;
         public OnPurchaseCompletedEvent onPurchaseComplete = new OnPurchaseCompletedEvent();
     }
 }

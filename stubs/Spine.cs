@@ -9,7 +9,7 @@
 //   Complete. A new SetAnimation replaces the current one without a Complete; ClearTracks stops it.
 //   Time runs in the Tick (scaled deltaTime) while the SkeletonAnimation is enabled on an active object.
 // SkeletonAnimation.Initialize(true) makes a new AnimationState (old handlers are dropped, as Spine
-// does) and a new Skeleton; SetSkin accepts any name and Skeleton.Skin.Name reads it back.
+// does) and a new Skeleton; SetSkin accepts any name (nothing is kept).
 using UnityEngine;
 
 namespace Spine
@@ -19,39 +19,27 @@ namespace Spine
         public string name;
         public float duration;
         public Animation(string name, float duration) { this.name = name; this.duration = duration; }
-        public string Name => name;
-        public float Duration => duration;
     }
 
     public class EventData
     {
         public string name;
         public EventData(string name) { this.name = name; }
-        public string Name => name;
     }
 
     public class Event
     {
         public EventData data;
-        public float time;
-        public Event(float time, EventData data) { this.time = time; this.data = data; }
-        public EventData Data => data;
-        public float Time => time;
+        public Event(EventData data) { this.data = data; }
     }
 
     public class TrackEntry
     {
         public Animation animation;
-        public int trackIndex;
         public bool loop;
         public float trackTime;
         internal float eventTime;
         internal bool eventFired, complete;
-        public Animation Animation => animation;
-        public int TrackIndex => trackIndex;
-        public bool Loop => loop;
-        public float TrackTime => trackTime;
-        public bool IsComplete => complete;
     }
 
     public delegate void TrackEntryDelegate(TrackEntry trackEntry);
@@ -69,7 +57,6 @@ namespace Spine
             var entry = new TrackEntry
             {
                 animation = new Animation(animationName, UnityEngine.Animator.LengthOf(animationName)),
-                trackIndex = trackIndex,
                 loop = loop || UnityEngine.Animator.IsLoop(animationName),
                 eventTime = UnityEngine.Animator.EventTimeOf(animationName),
             };
@@ -78,9 +65,7 @@ namespace Spine
             return entry;
         }
 
-        public TrackEntry GetCurrent(int trackIndex) => current;
         public void ClearTracks() => current = null;
-        public void ClearTrack(int trackIndex) => current = null;
 
         internal void Update(float delta)
         {
@@ -91,7 +76,7 @@ namespace Spine
             if (!entry.eventFired && entry.trackTime + UnityEngine.Animation.Epsilon >= entry.eventTime)
             {
                 entry.eventFired = true;
-                Event?.Invoke(entry, new Spine.Event(entry.eventTime, new EventData("call")));
+                Event?.Invoke(entry, new Spine.Event(new EventData("call")));
                 if (current != entry) return;
             }
             if (entry.trackTime + UnityEngine.Animation.Epsilon >= entry.animation.duration)
@@ -102,20 +87,10 @@ namespace Spine
         }
     }
 
-    public class Skin
-    {
-        public string name;
-        public Skin(string name) { this.name = name; }
-        public string Name => name;
-    }
-
     public class Skeleton
     {
-        public Skeleton(string skinName) { if (!string.IsNullOrEmpty(skinName)) Skin = new Skin(skinName); }
-        public Skin Skin { get; private set; }
-        public void SetSkin(string skinName) => Skin = new Skin(skinName);
+        public void SetSkin(string skinName) { }
         public void SetSlotsToSetupPose() { }
-        public void SetBonesToSetupPose() { }
         public void SetToSetupPose() { }
     }
 }
@@ -127,21 +102,18 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         public SkeletonDataAsset skeletonDataAsset;
-        public string initialSkinName = "default";
-        public float timeScale = 1f;
         [System.NonSerialized] private Spine.AnimationState state;
         [System.NonSerialized] private Skeleton skel;
 
         public Spine.AnimationState AnimationState { get { if (state == null) Initialize(false); return state; } }
         public Skeleton Skeleton { get { if (skel == null) Initialize(false); return skel; } }
         public Skeleton skeleton => Skeleton;
-        public bool valid => state != null;
 
         public void Initialize(bool overwrite)
         {
             if (state != null && !overwrite) return;
             state = new Spine.AnimationState();
-            skel = new Skeleton(initialSkinName);
+            skel = new Skeleton();
         }
 
         public void ClearState()
@@ -152,6 +124,6 @@ namespace Spine.Unity
 
         private void Awake() => Initialize(false);
 
-        internal override void EngineStep(float dt) => state?.Update(dt * timeScale);
+        internal override void EngineStep(float dt) => state?.Update(dt);
     }
 }

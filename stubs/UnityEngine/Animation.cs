@@ -5,9 +5,8 @@
 //   animation.AddClip(string name, float length, params AnimationEvent[] events); new AnimationEvent(time, "Function").
 //     Play(name) restarts the clip; in each Tick (scaled time) every event whose time has passed is sent
 //     (SendMessage, no argument); the clip stops at its length. Unknown clips or an inactive object: no play.
-//   Animator.DefaultLength (0.5 s), Animator.Lengths[name], Animator.EventFraction (0.5),
-//   Animator.EventTimes[name]: the clip length and the time of its "call" event (default
-//   length * EventFraction) used by Spine. Names containing "idle" (any case) loop.
+//   Animator.DefaultLength (0.5 s), Animator.EventFraction (0.5): the clip length and the time of
+//   its "call" event (length * EventFraction) used by Spine. Names containing "idle" (any case) loop.
 using System;
 using System.Collections.Generic;
 using Spine.Unity;
@@ -19,7 +18,6 @@ namespace UnityEngine
     {
         public float time;
         public string functionName;
-        public AnimationEvent() { }
         public AnimationEvent(float time, string functionName) { this.time = time; this.functionName = functionName; }
     }
 
@@ -49,8 +47,6 @@ namespace UnityEngine
             clips.Add(clip);
         }
 
-        public bool Play() => clips.Count > 0 && Play(clips[0].name);
-
         public bool Play(string animation)
         {
             var clip = clips.Find(c => c.name == animation);
@@ -63,8 +59,6 @@ namespace UnityEngine
         }
 
         public void Stop() { current = null; serial++; }
-        public bool isPlaying => current != null;
-        public bool IsPlaying(string name) => current != null && current.name == name;
 
         internal override void EngineStep(float dt)
         {
@@ -83,29 +77,21 @@ namespace UnityEngine
         }
     }
 
-    public class RuntimeAnimatorController : Object
-    {
-        public RuntimeAnimatorController() { }
-        public RuntimeAnimatorController(string name) { this.name = name; }
-    }
+    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
         public static float DefaultLength = 0.5f;
         public static float EventFraction = 0.5f;
-        public static readonly Dictionary<string, float> Lengths = new Dictionary<string, float>();
-        public static readonly Dictionary<string, float> EventTimes = new Dictionary<string, float>();
 
-        public static float LengthOf(string clip) => clip != null && Lengths.TryGetValue(clip, out var l) ? l : DefaultLength;
-        public static float EventTimeOf(string clip) => clip != null && EventTimes.TryGetValue(clip, out var t) ? t : LengthOf(clip) * EventFraction;
+        public static float LengthOf(string clip) => DefaultLength;
+        public static float EventTimeOf(string clip) => LengthOf(clip) * EventFraction;
         public static bool IsLoop(string clip) => clip != null && clip.IndexOf("idle", StringComparison.OrdinalIgnoreCase) >= 0;
 
         internal static void ResetTables()
         {
             DefaultLength = 0.5f;
             EventFraction = 0.5f;
-            Lengths.Clear();
-            EventTimes.Clear();
         }
 
         [SerializeField] private RuntimeAnimatorController controller;

@@ -29,20 +29,13 @@ namespace UnityEngine
             return ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => Alive(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && !IsAlive;
         public override int GetHashCode() => id;
-        public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent, false, null, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-            => Engine.Instantiate(original, parent, worldPositionStays, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-            => Engine.Instantiate(original, null, false, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => Engine.Instantiate(original, null);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Engine.Instantiate(original, parent);
         /// <summary>Destroyed at the end of the current frame (of the next Tick when called between ticks).</summary>
         public static void Destroy(Object obj) => Engine.Destroy(obj, false);
-        public static void DestroyImmediate(Object obj) => Engine.Destroy(obj, true);
         public static void DontDestroyOnLoad(Object target) { }
         public static T FindObjectOfType<T>() where T : Object
         {
@@ -59,9 +52,7 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool active = true, prefabRoot, building;
         public string tag = "Untagged";
-        public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -69,17 +60,11 @@ namespace UnityEngine
             Attach(transform);
             Engine.Register(this);
         }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (var t in components) AddComponent(t);
-        }
 
         /// <summary>Host: a prefab root. It and its children stay out of the scene until instantiated.</summary>
         public static GameObject CreatePrefab(string name) => new GameObject(name) { prefabRoot = true };
-        public bool isPrefab => prefabRoot;
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject => this;
         public bool activeSelf => active;
         public bool activeInHierarchy => !destroyed && active &&
             (transform.parentT != null ? transform.parentT.gameObject.activeInHierarchy : !prefabRoot && !building);
@@ -98,17 +83,6 @@ namespace UnityEngine
         {
             foreach (var c in components) if (c is T t && !c.destroyed) return t;
             return default;
-        }
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-        public T[] GetComponents<T>()
-        {
-            var list = new List<T>();
-            foreach (var c in components) if (c is T t && !c.destroyed) list.Add(t);
-            return list.ToArray();
         }
         /// <summary>This object, then its children depth first; inactive children are skipped unless asked.</summary>
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -156,8 +130,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null) => Engine.SendMessage(this, methodName, value);
         public static GameObject FindGameObjectWithTag(string tag) => Engine.Find(g => g.tag == tag);
-        public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-        public static GameObject Find(string name) => Engine.Find(g => g.name == name);
     }
 
     public class Component : Object
@@ -165,7 +137,6 @@ namespace UnityEngine
         [NonSerialized] internal GameObject go;
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
         public override string name
         {
             get => go != null ? go.name : base.name;
@@ -175,12 +146,9 @@ namespace UnityEngine
 
         public bool CompareTag(string t) => go.tag == t;
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string methodName, object value = null) => go.SendMessage(methodName, value);
 
         /// <summary>Engine hook: called each frame (after coroutines, before LateUpdate) for enabled components on live objects.</summary>
         internal virtual void EngineStep(float dt) { }
@@ -197,9 +165,8 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
         public Quaternion localRotation { get; set; } = Quaternion.identity;
-        public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 
-        public Transform parent { get => parentT; set => SetParent(value, true); }
+        public Transform parent => parentT;
         public Transform root => parentT == null ? this : parentT.root;
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
         public Vector3 position
@@ -207,17 +174,11 @@ namespace UnityEngine
             get => parentT == null ? localPosition : parentT.position + Vector3.Scale(parentT.lossyScale, localPosition);
             set => localPosition = parentT == null ? value : Divide(value - parentT.position, parentT.lossyScale);
         }
-        public Quaternion rotation
-        {
-            get => parentT == null ? localRotation : Quaternion.Euler(parentT.rotation.eulerAngles + localRotation.eulerAngles);
-            set => localRotation = parentT == null ? value : Quaternion.Euler(value.eulerAngles - parentT.rotation.eulerAngles);
-        }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Quaternion rotation => parentT == null ? localRotation : Quaternion.Euler(parentT.rotation.eulerAngles + localRotation.eulerAngles);
 
         private static Vector3 Divide(Vector3 a, Vector3 s) =>
             new Vector3(s.x == 0 ? 0 : a.x / s.x, s.y == 0 ? 0 : a.y / s.y, s.z == 0 ? 0 : a.z / s.z);
 
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         /// <summary>A child by name, or by a path "a/b".</summary>
         public Transform Find(string n)
@@ -230,12 +191,6 @@ namespace UnityEngine
             }
             return t;
         }
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.parentT) if (ReferenceEquals(t, p)) return true;
-            return false;
-        }
-        public int GetSiblingIndex() => parentT == null ? 0 : parentT.children.IndexOf(this);
         public void SetSiblingIndex(int index)
         {
             if (parentT == null) return;
@@ -244,7 +199,6 @@ namespace UnityEngine
             list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
         }
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
 
         public void SetParent(Transform p) => SetParent(p, true);
         /// <summary>worldPositionStays keeps the world position and scale, as Unity does.</summary>
@@ -320,29 +274,21 @@ namespace UnityEngine
         {
             if (routine != null && routine.owner == this) Engine.Finish(routine);
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var c in routines.ToArray()) if (c.routine == routine) Engine.Finish(c);
-        }
         public void StopAllCoroutines()
         {
             foreach (var c in routines.ToArray()) Engine.Finish(c);
         }
         /// <summary>Calls the parameterless method of that name (private too) after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
-        public void CancelInvoke() => Engine.CancelInvoke(this, null);
-        public void CancelInvoke(string methodName) => Engine.CancelInvoke(this, methodName);
     }
 
-    public class YieldInstruction { }
-
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -363,13 +309,12 @@ namespace UnityEngine
     public sealed class SerializeField : Attribute { }
     public sealed class HideInInspector : Attribute { }
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
     public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
     public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
     public sealed class CreateAssetMenuAttribute : Attribute
     {
         public string fileName { get; set; }
         public string menuName { get; set; }
-        public int order { get; set; }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
 
         /// <summary>The first enabled camera on an active object tagged "MainCamera", else the first such camera.</summary>
         public static Camera main
@@ -35,29 +34,20 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Sprite() { }
         public Sprite(string name) { this.name = name; }
     }
 
-    public class Renderer : Behaviour { }
-
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Behaviour
     {
         public Sprite sprite;
         public Vector2 size = Vector2.one;
-        public Color color = Color.white;
-        public bool flipX;
     }
 
     public class ParticleSystem : Component
     {
         [SerializeField] private MinMaxCurve startRotation;
-        [NonSerialized] private bool playing;
 
         public MainModule main => new MainModule(this);
-        public bool isPlaying => playing;
-        public void Play() => playing = true;
-        public void Stop() => playing = false;
 
         public struct MainModule
         {
@@ -78,8 +68,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length;
-        public AudioClip() { }
         public AudioClip(string name) { this.name = name; }
     }
 
@@ -90,7 +78,6 @@ namespace UnityEngine
 
         public float volume = 1f;
         public AudioClip clip;
-        public bool loop;
         [NonSerialized] private bool playing;
 
         public bool isPlaying => playing;

@@ -1,7 +1,7 @@
 // Stand-in for Unity's 2D physics, triggers only: circle colliders. Each Tick (before Update), every
-// pair of enabled colliders on active objects, at least one a trigger and not on the same Rigidbody2D,
-// touches when the distance between their centres (position + offset) is at most the sum of their
-// radii (scaled by the larger |lossy scale| of x and y). When a pair starts touching, both objects'
+// pair of enabled colliders on active objects, at least one a trigger, touches when the distance
+// between their centres (the objects' positions) is at most the sum of their radii (scaled by the
+// larger |lossy scale| of x and y). When a pair starts touching, both objects'
 // scripts get OnTriggerEnter2D(other). A pair whose collider is disabled or whose object is
 // deactivated is forgotten, so re-enabling while touching enters again.
 using System;
@@ -9,22 +9,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Rigidbody2D : Component { }
-
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
         internal virtual float WorldRadius => 0f;
-        internal Vector2 WorldCenter
-        {
-            get
-            {
-                var t = transform;
-                return (Vector2)t.position + (Vector2)Vector3.Scale(t.lossyScale, offset);
-            }
-        }
+        internal Vector2 WorldCenter => transform.position;
     }
 
     public class CircleCollider2D : Collider2D
@@ -57,8 +46,6 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    var body = a.attachedRigidbody;
-                    if (body != null && ReferenceEquals(body, b.attachedRigidbody)) continue;
                     if (Vector2.Distance(a.WorldCenter, b.WorldCenter) > a.WorldRadius + b.WorldRadius) continue;
                     var key = (a.GetInstanceID(), b.GetInstanceID());
                     now.Add(key);

@@ -5,7 +5,7 @@
 //   Input.PressKey(KeyCode k): GetKeyDown(k) is true during the next Tick only.
 //   Application.persistentDataPath / Application.platform: settable.  Screen.width/height: settable.
 //   Random.InitState(seed).  Debug.Output: where logs go (Console.Error; TextWriter.Null to silence).
-//   PlayerPrefs.FilePath: <persistentDataPath>/playerprefs.json.  Resources.RootPath: settable.
+//   PlayerPrefs.FilePath: <persistentDataPath>/playerprefs.json.  Resources.RootPath: <build>/Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,13 +35,12 @@ namespace UnityEngine
         internal static void Reset() { pending.Clear(); down.Clear(); }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { WindowsPlayer, WindowsEditor, Android }
 
     public static class Application
     {
         public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-standin-data");
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsPlayer;
-        public static bool isEditor => platform == RuntimePlatform.WindowsEditor || platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.LinuxEditor;
     }
 
     public static class Screen
@@ -54,8 +53,6 @@ namespace UnityEngine
     {
         public static TextWriter Output = Console.Error;
         public static void Log(object message) => Output.WriteLine(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogWarning(object message) => Output.WriteLine("Warning: " + message);
         public static void LogError(object message) => Output.WriteLine("Error: " + message);
         public static void LogException(Exception exception) => Output.WriteLine("Exception: " + exception);
     }
@@ -68,8 +65,6 @@ namespace UnityEngine
         /// <summary>In [0, 1).</summary>
         public static float value => (float)rng.NextDouble();
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
-        /// <summary>min inclusive, max exclusive (min when max &lt;= min).</summary>
-        public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
     }
 
     public static class PlayerPrefs
@@ -118,29 +113,22 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Ensure(); Set(ints, key, value); }
-        public static void SetFloat(string key, float value) { Ensure(); Set(floats, key, value); }
         public static void SetString(string key, string value) { Ensure(); Set(strings, key, value ?? ""); }
         public static int GetInt(string key, int defaultValue = 0) { Ensure(); return ints.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { Ensure(); return floats.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { Ensure(); return strings.TryGetValue(key, out var v) ? v : defaultValue; }
         public static bool HasKey(string key) { Ensure(); return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Ensure(); ints.Remove(key); floats.Remove(key); strings.Remove(key); Save(); }
-        public static void DeleteAll() { Ensure(); ints.Clear(); floats.Clear(); strings.Clear(); Save(); }
     }
 
     public class TextAsset : Object
     {
-        public TextAsset() : this("") { }
         public TextAsset(string text) { this.text = text; }
         public string text { get; }
-        public override string ToString() => text;
     }
 
     public static class Resources
     {
-        private static string root;
-        /// <summary>Folder read by Load; default &lt;AppContext.BaseDirectory&gt;/Resources.</summary>
-        public static string RootPath { get => root ?? Path.Combine(AppContext.BaseDirectory, "Resources"); set => root = value; }
+        /// <summary>Folder read by Load: &lt;AppContext.BaseDirectory&gt;/Resources.</summary>
+        public static string RootPath => Path.Combine(AppContext.BaseDirectory, "Resources");
 
         /// <summary>TextAsset from RootPath/&lt;path&gt;.json (or .txt); null if absent or for other asset types.</summary>
         public static T Load<T>(string path) where T : Object
@@ -156,13 +144,12 @@ namespace UnityEngine
     }
 
     /// <summary>Downloads in the constructor (file:// read from disk); isDone is then true.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
         public WWW(string url)
         {
-            this.url = url;
             text = "";
             try
             {
@@ -172,21 +159,16 @@ namespace UnityEngine
                 {
                     using var response = http.GetAsync(url).GetAwaiter().GetResult();
                     text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-                    if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
             }
             isDone = true;
         }
 
-        public string url { get; }
         public string text { get; }
-        public string error { get; }
         public bool isDone { get; }
         public bool MoveNext() => !isDone;
-        public void Dispose() { }
     }
 }

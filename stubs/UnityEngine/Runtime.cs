@@ -9,18 +9,16 @@
 //   Engine.Tick(float dt): one frame of dt seconds: Time, input, Start, 2D triggers, Update, Invokes,
 //     coroutines, animation/Spine/layout steps, LateUpdate, then pending Destroys.
 //   Engine.Reset(): drops the scene (objects become destroyed, no callbacks) and the statics: time,
-//     input, ETCInput, PlayerPrefs cache, Animator tables, ads, AudioSource.Log, Random (unseeded),
+//     input, ETCInput, PlayerPrefs cache, Animator timings, ads, AudioSource.Log, Random (unseeded),
 //     Screen (1920x1080), Application.platform (WindowsPlayer). Kept: Application.persistentDataPath
-//     (PlayerPrefs reload from it on next use), Resources.RootPath, Debug.Output, RethrowExceptions.
+//     (PlayerPrefs reload from it on next use), Debug.Output.
 //   The engine is static and single-threaded: tests that use it must not run in parallel.
-//   Engine.SceneObjects(), Engine.Errors (script exceptions, logged and swallowed like Unity unless
-//     Engine.RethrowExceptions is true).
+//   Engine.SceneObjects(), Engine.Errors (script exceptions, logged and swallowed like Unity).
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -37,8 +35,6 @@ namespace UnityEngine
 
         /// <summary>Exceptions thrown by script callbacks during the lifecycle (Unity logs and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static bool RethrowExceptions;
-        public static bool IsLoading => loading;
 
         internal static void Register(GameObject go) => objects.Add(go);
         internal static bool IsLive(GameObject go) => !loading && go != null && go.activeInHierarchy;
@@ -74,9 +70,7 @@ namespace UnityEngine
             EndLoad();
             FlushDestroy();
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
-            Time.unscaled += dt;
             Time.scaled += Time.deltaTime;
             Input.BeginFrame();
             ETCInput.BeginFrame();
@@ -219,7 +213,7 @@ namespace UnityEngine
             return found;
         }
 
-        /// <summary>Calls a script method by name; an exception is recorded and logged (see RethrowExceptions).</summary>
+        /// <summary>Calls a script method by name; an exception is recorded and logged.</summary>
         internal static bool Call(object target, string name, params object[] args)
         {
             var m = FindMethod(target.GetType(), name, args.Length);
@@ -232,7 +226,6 @@ namespace UnityEngine
             {
                 Errors.Add(e);
                 Debug.LogException(e);
-                if (RethrowExceptions) ExceptionDispatchInfo.Capture(e).Throw();
             }
             return true;
         }
@@ -283,7 +276,6 @@ namespace UnityEngine
                 more = false;
                 Errors.Add(e);
                 Debug.LogException(e);
-                if (RethrowExceptions) { Finish(c); ExceptionDispatchInfo.Capture(e).Throw(); }
             }
             if (c.done) return;
             if (!more) { Finish(c); return; }
@@ -316,8 +308,8 @@ namespace UnityEngine
         internal static void AddInvoke(MonoBehaviour target, string method, float delay) =>
             invokes.Add(new InvokeCall { target = target, method = method, due = Time.scaled + delay });
 
-        internal static void CancelInvoke(MonoBehaviour target, string method) =>
-            invokes.RemoveAll(i => i.target == target && (method == null || i.method == method));
+        internal static void CancelInvoke(MonoBehaviour target) =>
+            invokes.RemoveAll(i => i.target == target);
 
         private static void RunInvokes()
         {
@@ -376,7 +368,7 @@ namespace UnityEngine
                 if (mb.isOn) { mb.isOn = false; Call(mb, "OnDisable"); }
                 if (mb.awoken) Call(mb, "OnDestroy");
                 foreach (var r in mb.routines.ToArray()) Finish(r);
-                CancelInvoke(mb, null);
+                CancelInvoke(mb);
             }
             else if (c is Behaviour b && b.enabledField) b.EngineStateChanged(false);
             c.destroyed = true;
@@ -386,7 +378,7 @@ namespace UnityEngine
 
         private static readonly object Skip = new object();
 
-        internal static T Instantiate<T>(T original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation) where T : Object
+        internal static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             if (!Object.Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? (original as Component)?.go;
@@ -407,12 +399,11 @@ namespace UnityEngine
             {
                 rt.parentT = parent;
                 parent.children.Add(rt);
-                if (worldPositionStays) { rt.position = source.transform.position; rt.rotation = source.transform.rotation; }
             }
             else
             {
-                rt.localPosition = position ?? source.transform.position;
-                rt.localRotation = rotation ?? source.transform.rotation;
+                rt.localPosition = source.transform.position;
+                rt.localRotation = source.transform.rotation;
             }
             root.building = false;
             Refresh(root);
@@ -421,7 +412,7 @@ namespace UnityEngine
 
         private static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name) { building = true, tag = src.tag, layer = src.layer, active = src.active };
+            var go = new GameObject(src.name) { building = true, tag = src.tag, active = src.active };
             map[src] = go;
             var st = src.transform;
             var t = st is RectTransform srt ? go.transform.ToRect() : go.transform;
@@ -513,18 +504,16 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double scaled, unscaled;
+        internal static double scaled;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float time => (float)scaled;
-        public static float unscaledTime => (float)unscaled;
         public static int frameCount { get; internal set; }
 
         internal static void Reset()
         {
-            scaled = unscaled = 0;
-            deltaTime = unscaledDeltaTime = 0;
+            scaled = 0;
+            deltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }

@@ -38,7 +38,6 @@ namespace UnityEngine.Events
 
         public void AddPersistentListener(Object target, string methodName) =>
             persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
-        public int GetPersistentEventCount() => persistentCalls.Count;
 
         protected void InvokePersistent(object[] args)
         {
@@ -57,7 +56,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction> calls = new List<UnityAction>();
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
         public void Invoke()
         {
@@ -71,8 +69,6 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
         public void Invoke(T0 arg0)
         {
             InvokePersistent(new object[] { arg0 });
@@ -83,19 +79,12 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
-    public class UIBehaviour : MonoBehaviour { }
+    public class EventSystem : MonoBehaviour { }
 
-    public class EventSystem : UIBehaviour { }
-
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
-
-    public class PointerEventData : BaseEventData
+    public class PointerEventData
     {
         public Vector2 position;
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public PointerEventData(EventSystem eventSystem) { }
     }
 
     public struct RaycastResult
@@ -103,9 +92,7 @@ namespace UnityEngine.EventSystems
         public GameObject gameObject;
     }
 
-    public interface IEventSystemHandler { }
-
-    public interface IPointerDownHandler : IEventSystemHandler
+    public interface IPointerDownHandler
     {
         void OnPointerDown(PointerEventData eventData);
     }
@@ -113,49 +100,36 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.UI
 {
-    public class Graphic : UIBehaviour
+    public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
         public bool raycastTarget = true;
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
-    public class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         public Sprite sprite;
-        public bool preserveAspect;
         [SerializeField] private float fill = 1f;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
         public void SetNativeSize() { }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         public string text = "";
     }
 
-    public class Selectable : UIBehaviour
-    {
-        public bool interactable = true;
-        public Graphic targetGraphic;
-    }
-
-    public class Button : Selectable
+    public class Button : MonoBehaviour
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : MonoBehaviour
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content;
-        public RectTransform viewport;
-        public bool horizontal = true;
-        public bool vertical;
         public Vector2 velocity;
         /// <summary>Stand-in layout: the width of one list entry.</summary>
         public float itemWidth = 200f;
@@ -189,7 +163,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class GraphicRaycaster : UIBehaviour
+    public class GraphicRaycaster : MonoBehaviour
     {
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
