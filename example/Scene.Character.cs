@@ -27,6 +27,8 @@ public partial class Scene
         anim.rightHand = HitPoint(preview, "RightHand", 0, 0);
         anim.leftHand = HitPoint(preview, "LeftHand", 0, 0);
         anim.leg = HitPoint(preview, "LegHit", 0, 0);
+        // The preview strikes no one: its hit points' Attack scripts are switched off.
+        anim.rightHand.enabled = anim.leftHand.enabled = anim.leg.enabled = false;
         // Opening the screen hooks the preview's animation events, so its combos end and chain.
         ui.homePageUI.transform.Find("Character").GetComponent<Button>().onClick.AddPersistentListener(anim, "ChangeEvent");
         var controller = Add<PlayerController>(preview);

@@ -5,8 +5,8 @@
 //   - one Event named "call" when the track time reaches UnityEngine.Animator.EventTimeOf(N)
 //     (default half the clip length) — the attack-landing point;
 //   - Complete when it reaches UnityEngine.Animator.LengthOf(N) (default 0.5 s).
-//   Looping animations (loop = true, or a name containing "idle" in any case) raise neither Event nor
-//   Complete. A new SetAnimation replaces the current one without a Complete; ClearTracks stops it.
+//   Looping animations (loop = true, or a name containing "idle" in any case) raise no Event and a
+//   Complete at the end of each loop. A new SetAnimation replaces the current one without a Complete; ClearTracks stops it.
 //   Time runs in the Tick (scaled deltaTime) while the SkeletonAnimation is enabled on an active object.
 // SkeletonAnimation.Initialize(true) makes a new AnimationState (old handlers are dropped, as Spine
 // does) and a new Skeleton; SetSkin accepts any name (nothing is kept).
@@ -72,7 +72,13 @@ namespace Spine
             var entry = current;
             if (entry == null || entry.complete) return;
             entry.trackTime += delta;
-            if (entry.loop) return;
+            if (entry.loop)
+            {
+                if (entry.trackTime + UnityEngine.Animation.Epsilon < entry.animation.duration) return;
+                entry.trackTime -= entry.animation.duration;
+                Complete?.Invoke(entry);
+                return;
+            }
             if (!entry.eventFired && entry.trackTime + UnityEngine.Animation.Epsilon >= entry.eventTime)
             {
                 entry.eventFired = true;

@@ -39,6 +39,7 @@ public class CharacterTests
         Assert.InRange(Time.time - opened, 3.5f, 5.05f);
         Assert.Contains(preview.LastTrigger, new[] { "IsPunch", "Is_forward1", "IsBackAttack", "IsKick" });
         Assert.Contains("preview playing " + preview.LastTrigger, scene.Screen());
+        scene.Run("tap CloseCharacter");
         Assert.Empty(Engine.Errors);
     }
 

@@ -84,9 +84,8 @@ public class FightTests
         Assert.Equal("IsGetHit", reaction);
         player.critRate = 1;
         Assert.Equal(90f, Hit("IsPunch"), 3);
-        hurt.isBlock = true;
+        enemy.anim.animator.SetTrigger("IsBlock");
         Assert.Equal(12f, Hit("IsPunch"), 3);
-        hurt.isBlock = false;
         player.critRate = 0;
         player.bodyDamagePlus = 0.5f;
         enemy.bodyDamageAbate = 0.2f;
@@ -96,7 +95,8 @@ public class FightTests
         player.oneWeaponPlus = 0.1f;
         Assert.Equal(60f * 0.8f * 0.9f * 1.25f * 0.8f * 1.1f, Hit("IsKick"), 3);
 
-        hurt.isJump = true;
+        hurt.jumpType = JumpType.Jump;
+        enemy.anim.animator.SetTrigger("IsJump");
         Hit("IsPunch");
         Assert.Equal("IsJumpHit", reaction);
         Hit("IsPunch", 2);
