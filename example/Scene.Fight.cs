@@ -100,6 +100,8 @@ public partial class Scene
         var waitAnim = Add<Animation>(wait);
         waitAnim.AddClip("WaitToFight", 1.5f, new AnimationEvent(1.5f, "OnEndWaitForFight"));
 
+        // Clips last 0.5 s, but a knock-down and getting up take longer.
+        Animator.Lengths["IsJumpHit"] = 1.5f;
         playerPrefab = Fighter<Player>("Player", "Player", -0.6f, 1f, CharacterType.Player);
         playerPrefab.GetComponent<Player>().skins = weapons;
         Add<GetCommandInput>(playerPrefab);

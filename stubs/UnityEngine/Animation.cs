@@ -5,8 +5,8 @@
 //   animation.AddClip(string name, float length, params AnimationEvent[] events); new AnimationEvent(time, "Function").
 //     Play(name) restarts the clip; in each Tick (scaled time) every event whose time has passed is sent
 //     (SendMessage, no argument); the clip stops at its length. Unknown clips or an inactive object: no play.
-//   Animator.DefaultLength (0.5 s), Animator.EventFraction (0.5): the clip length and the time of
-//   its "call" event (length * EventFraction) used by Spine. Names containing "idle" (any case) loop.
+//   Animator.DefaultLength (0.5 s), Animator.Lengths[name] (a clip's own length), Animator.EventFraction
+//   (0.5): the clip length and the time of its "call" event (length * EventFraction) used by Spine. Names containing "idle" (any case) loop.
 using System;
 using System.Collections.Generic;
 using Spine.Unity;
@@ -83,8 +83,9 @@ namespace UnityEngine
     {
         public static float DefaultLength = 0.5f;
         public static float EventFraction = 0.5f;
+        public static readonly Dictionary<string, float> Lengths = new Dictionary<string, float>();
 
-        public static float LengthOf(string clip) => DefaultLength;
+        public static float LengthOf(string clip) => clip != null && Lengths.TryGetValue(clip, out var length) ? length : DefaultLength;
         public static float EventTimeOf(string clip) => LengthOf(clip) * EventFraction;
         public static bool IsLoop(string clip) => clip != null && clip.IndexOf("idle", StringComparison.OrdinalIgnoreCase) >= 0;
 
@@ -92,6 +93,7 @@ namespace UnityEngine
         {
             DefaultLength = 0.5f;
             EventFraction = 0.5f;
+            Lengths.Clear();
         }
 
         [SerializeField] private RuntimeAnimatorController controller;
