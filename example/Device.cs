@@ -63,6 +63,12 @@ public partial class Scene
                 {
                     ETCInput.SetAxis("Horizontal", x);
                     ETCInput.SetAxis("Vertical", y);
+                    // The joystick's release event is wired in the scene to the move-up input.
+                    var controls = FindActive<GetInput>("Controls");
+                    if (x == 0 && y == 0 && controls != null)
+                    {
+                        controls.MovePointerUp();
+                    }
                     return Step();
                 }
                 return "stick takes X Y\n";
