@@ -3,9 +3,9 @@ using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
-/// Follows the fighter's Spine animation: when an animation starts it takes that attack's damage
-/// data and sets the skill flags, at its "call" event it arms the hit points (the blow lands
-/// there), and when it completes the fighter is free to act again.
+/// Follows the fighter's Spine animation: when an animation starts it sets the skill flags, at its
+/// "call" event it takes that attack's damage data and arms the hit points (the blow lands there),
+/// and when it completes the fighter is free to act again.
 /// </summary>
 public class AnimationDelegate : MonoBehaviour
 {
@@ -86,6 +86,11 @@ public class AnimationDelegate : MonoBehaviour
         hitPoint.GetComponent<Collider2D>().enabled = isArmed;
     }
 
+    private AttackData FindAttack(string animName)
+    {
+        return damageData == null ? null : damageData.attacks.Find(s => s.animName == animName);
+    }
+
     private void OnStart(TrackEntry trackEntry)
     {
         string animName = trackEntry.animation.name;
@@ -95,17 +100,9 @@ public class AnimationDelegate : MonoBehaviour
             animator.SetTrigger("IsFallOverDie");
             return;
         }
-        AttackData data = damageData == null ? null : damageData.attacks.Find(s => s.animName == animName);
-        isAttack = data != null;
-        atType = AttackType.None;
+        isAttack = FindAttack(animName) != null;
         if (isAttack)
         {
-            atType = data.atType;
-            rateDamage = data.rateDamage;
-            isSlash1 = data.isSlash1;
-            rotate = data.rotate;
-            xScaler = data.xScaler;
-            fallAtCount = data.fallAtCount;
             skillState.isLastATHit = false;
             skillState.isLastATBlock = false;
         }
@@ -140,6 +137,18 @@ public class AnimationDelegate : MonoBehaviour
         if (e.data.name != "call")
         {
             return;
+        }
+        // The blow takes its own animation's data here: a chained attack starts before it lands.
+        AttackData data = FindAttack(trackEntry.animation.name);
+        atType = AttackType.None;
+        if (data != null)
+        {
+            atType = data.atType;
+            rateDamage = data.rateDamage;
+            isSlash1 = data.isSlash1;
+            rotate = data.rotate;
+            xScaler = data.xScaler;
+            fallAtCount = data.fallAtCount;
         }
         if (atType == AttackType.HandAttack)
         {

@@ -44,8 +44,9 @@ public class Attack : MonoBehaviour
         SetNoAttack();
         character.anim.skillState.isLastATHit = true;
         character.anim.skillState.isLastATMiss = false;
-        // Both still unhurt: the player's blow is the first of the fight.
-        if ( character.characterType == CharacterType.Player && character.curHealth >= character.maxHealth && e.curHealth >= e.maxHealth )
+        // Both still unhurt in the match's first round: the player's blow is the first of the match.
+        bool isFirstRound = GameController.ins.mode != GameMode.Campaign || CampaignController.ins.playerWinCount + CampaignController.ins.enemyWinCount == 0;
+        if ( character.characterType == CharacterType.Player && isFirstRound && character.curHealth >= character.maxHealth && e.curHealth >= e.maxHealth )
         {
             GameController.ins.isFirstStrike = true;
         }

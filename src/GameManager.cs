@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Collections;
+using System.IO;
 
 /// <summary>
 /// Central store for player progress; almost every getter and setter reads or writes PlayerPrefs
@@ -187,10 +188,8 @@ public class GameManager : MonoBehaviour
         InventoryManager.ins = inventory;
         skinInfors = new List<SkinInfor>();
         itemInfors = new List<ItemInfor>();
-        // No separator is added, so the file lands beside persistentDataPath with that prefix in
-        // its name, not inside the folder.
-        campaignLevelPath = Application.persistentDataPath + "Campaign Level.txt";
-        bossLevelPath = Application.persistentDataPath + "Boss Level.txt";
+        campaignLevelPath = Path.Combine(Application.persistentDataPath, "Campaign Level.txt");
+        bossLevelPath = Path.Combine(Application.persistentDataPath, "Boss Level.txt");
         IsFirstPlayGame();
 
         #region Daily quest

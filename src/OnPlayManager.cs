@@ -450,6 +450,9 @@ public class OnPlayManager : MonoBehaviour
         pauseUI.SetActive(false);
 
         StopAllCoroutines();
+        // The next round or opponent queued after a win is not started once the player has left.
+        CampaignController.ins.CancelInvoke();
+        SurvivalController.ins.CancelInvoke();
         this.PostEvent(EventID.OnEndGame);
         // Leaving mid-fight ends the arena hazard and the fight music, as the result screens do.
         EnvironmentController.ins.StopEnvironment();

@@ -153,6 +153,13 @@ public class UIManager : MonoBehaviour
     {
         AddCoin(60000);
         GameManager.ins.SetMaxCampaignLevelPass(400);
+        // The map and the win screen read each open level's saved entry.
+        var levelData = GameManager.ins.campaignLevelData;
+        for (int i = levelData.data.Count; i < 400; i++)
+        {
+            levelData.data.Add(new PlayerCampaignLevelInfor() { index = i, lvType = LevelType.Unlock, star = 0 });
+        }
+        GameManager.ins.SetCampaignLevel(levelData);
     }
 
     public void ShowPlayUI()

@@ -157,4 +157,52 @@ public class CampaignTests
         Assert.True(GameManager.ins.GetStageReward()[0]);
         Assert.Empty(Engine.Errors);
     }
+
+    [Fact]
+    public void HomeBetweenRoundsOrOpponentsLeavesNoFightBehind()
+    {
+        var scene = Start.Scene();
+        Tap(scene, "Campaign");
+        Tap(scene, "Stage 1");
+        Tap(scene, "Level1");
+        scene.Wait(3.5f);
+        Enemy().TakenDamageBody(100000);
+        scene.Wait(0.9f);
+        Assert.Contains("PlayerRound1 sprite RoundWon", scene.Screen());
+        Tap(scene, "Pause");
+        Tap(scene, "Home");
+        scene.Wait(1.5f);
+        string home = scene.Screen();
+        Assert.DoesNotContain("WaitToFight", home);
+        Assert.DoesNotContain("fighter", home);
+
+        Tap(scene, "Survival");
+        scene.Wait(2);
+        Enemy().TakenDamageBody(100000);
+        scene.Wait(0.9f);
+        Assert.Equal(1, GameManager.ins.WinSurvivalCount);
+        Assert.Equal(0, SurvivalController.ins.curIndex);
+        Tap(scene, "Pause");
+        Tap(scene, "Home");
+        scene.Wait(1.5f);
+        Assert.DoesNotContain("fighter", scene.Screen());
+        Assert.Empty(Engine.Errors);
+    }
+
+    [Fact]
+    public void TestOpensEveryLevelWithItsSavedEntry()
+    {
+        var scene = Start.Scene();
+        Tap(scene, "Test");
+        Tap(scene, "Campaign");
+        Tap(scene, "Stage 20");
+        Assert.DoesNotContain("Lock", scene.Screen());
+        Tap(scene, "BackToStages");
+        Tap(scene, "Stage 1");
+        Assert.Contains("CampaignWin", Match(scene, "Level2", 0));
+        var levels = GameManager.ins.GetCampaignLevel().data;
+        Assert.Equal(400, levels.Count);
+        Assert.Equal((LevelType.Pass, 3), (levels[1].lvType, levels[1].star));
+        Assert.Empty(Engine.Errors);
+    }
 }

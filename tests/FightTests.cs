@@ -170,4 +170,33 @@ public class FightTests
         }
         Assert.NotNull(scene.FindActive<OnCampaignLoseUI>("CampaignLose"));
     }
+
+    [Fact]
+    public void FirstStrikeIsOnlyTheMatchsFirstBlowAndEachBlowOfAChainCountsAtItsOwnRate()
+    {
+        var scene = Fight(out var player, out var enemy);
+        enemy.ai.enabled = false;
+        player.critRate = 0;
+        player.TakenDamageBody(10);
+        player.TakenDamageBody(100000);
+        scene.Wait(5f);
+        Assert.Contains("EnemyRound1 sprite RoundWon", scene.Screen());
+        enemy.ai.enabled = false;
+        enemy.curHealth = enemy.maxHealth = 10000;
+        player.curHealth = player.maxHealth;
+
+        // D J J: Is_forward1 (rate 1.1) chains into DoubleForwardAttack (rate 1.4).
+        var blows = new List<float>();
+        scene.Run("key D");
+        scene.Run("key J");
+        scene.Run("key J");
+        for (int i = 0; i < 90; i++)
+        {
+            float before = enemy.curHealth;
+            scene.Wait(Scene.Frame);
+            if (enemy.curHealth < before) blows.Add(before - enemy.curHealth);
+        }
+        Assert.Equal(new[] { 66f, 84f }, blows.Select(b => (float)System.Math.Round(b, 3)));
+        Assert.False(GameController.ins.isFirstStrike);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -14,6 +15,8 @@ public class GameManagerTests
 
         Assert.Equal(0, game.GetCoin());
         Assert.Equal(0, game.GetGem());
+        Assert.True(File.Exists(Path.Combine(save, "Campaign Level.txt")));
+        Assert.True(File.Exists(Path.Combine(save, "Boss Level.txt")));
         var campaign = game.GetCampaignLevel().data;
         Assert.Single(campaign);
         Assert.Equal(LevelType.Unlock, campaign[0].lvType);

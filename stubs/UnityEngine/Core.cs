@@ -280,6 +280,8 @@ namespace UnityEngine
         }
         /// <summary>Calls the parameterless method of that name (private too) after time seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) => Engine.AddInvoke(this, methodName, time);
+        /// <summary>Drops every call this behaviour has queued with Invoke.</summary>
+        public void CancelInvoke() => Engine.CancelInvoke(this);
     }
 
     public sealed class WaitForSeconds
