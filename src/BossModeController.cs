@@ -71,6 +71,9 @@ public class BossModeController : MonoBehaviour
     private void OnLose(object obj)
     {
         EnvironmentController.ins.StopEnvironment();
+        // A retry brings the boss back at the health the lose screen saves, as the map does.
+        isNext = true;
+        percent = OnPlayManager.ins.GetBossHealthAmount();
         bossCache.SetActive(false);
         playerCache.SetActive(false);
         loseUi.SetActive(true);

@@ -88,15 +88,13 @@ public class OnBossLoseUI: MonoBehaviour {
         OnLoseAll();
     }
     
-    /// <summary>
-    /// Coins are added to the saved balance without refreshing the coin display.
-    /// </summary>
     private void OnLoseAll()
     {
         int coinAdd = total;
         int curCoin = GameManager.ins.GetCoin();
         curCoin += coinAdd;
         GameManager.ins.SetCoin(curCoin);
+        UIManager.ins.ChangeCoin(curCoin);
     }
 
     private void Retry()

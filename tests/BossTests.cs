@@ -55,11 +55,14 @@ public class BossTests
         Fight(scene, "Boss2");
         Assert.Equal(1800, Boss().curHealth);
         Hurt(scene, 0.4f);
+        GameController.ins.isFirstStrike = true;
         Player().TakenDamageBody(100000);
         scene.Wait(3);
         Assert.Contains("BossLose", scene.Screen());
         Assert.Equal(0.6f, Saved(1).percent, 3);
         Assert.True(scene.Tap("Ok"));
+        Assert.Equal(670, GameManager.ins.GetCoin());
+        Assert.Contains("Coin \"670\"", scene.Screen());
         Fight(scene, "Boss2");
         Assert.Equal(1080, Boss().curHealth, 1);
         Assert.Empty(Engine.Errors);
@@ -94,7 +97,7 @@ public class BossTests
     }
 
     [Fact]
-    public void OnlyAHurtBossResumesAndAPassedBossPlaysAtFull()
+    public void OnlyAHurtBossResumesFromTheMapOrRetryAndAPassedBossPlaysAtFull()
     {
         var scene = Start.Scene();
         scene.Run("tap BossMode");
@@ -114,6 +117,11 @@ public class BossTests
         Player().TakenDamageBody(100000);
         scene.Wait(3);
         Assert.Equal(0.75f, Saved(1).percent, 3);
+        Assert.True(scene.Tap("Retry"));
+        scene.Wait(0.5f);
+        Assert.Equal(0.75f * Boss().maxHealth, Boss().curHealth, 1);
+        Player().TakenDamageBody(100000);
+        scene.Wait(3);
         scene.Tap("Ok");
 
         Fight(scene, "Boss1");
