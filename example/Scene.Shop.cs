@@ -84,7 +84,7 @@ public partial class Scene
         iap.prevBtn = Btn("Prev", shop.packShop);
         iap.scroll = Add<ScrollRect>(UI("PackList", shop.packShop));
         iap.scroll.content = (RectTransform)UI("PackContent", iap.scroll.gameObject).transform;
-        Btn("BackToShop", shop.packShop, shop.ShowSkinShop);
+        Btn("BackToShop", shop.packShop, ui.ShowShop);
         var content = iap.scroll.content.gameObject;
         iap.packShops = new List<GameObject>
         {

@@ -63,6 +63,7 @@ public partial class Scene
         gameManager.itemPooler = itemPooler;
 
         var audio = Add<AudioManager>(Obj("AudioManager", root));
+        clickAudio = audio;
         audio.audioCount = 5;
         audio.listClip = new List<ClipInfor>();
         foreach (AudioType type in Enum.GetValues(typeof(AudioType)))
@@ -178,6 +179,11 @@ public partial class Scene
 
     #region Building blocks
 
+    /// <summary>
+    /// The AudioManager whose click sound every button plays.
+    /// </summary>
+    private static AudioManager clickAudio;
+
     public static GameObject Obj(string name, GameObject parent, bool active = true)
     {
         var go = new GameObject(name);
@@ -218,7 +224,8 @@ public partial class Scene
         var go = UI(name, parent);
         Add<Image>(go).raycastTarget = false;
         var button = Add<Button>(go);
-        button.onClick.AddListener(() => AudioManager.instance.PlayBtnClick());
+        // Wired in the scene, so the click stays when a script removes the listeners it added.
+        button.onClick.AddPersistentListener(clickAudio, "PlayBtnClick");
         if (onClick != null)
         {
             button.onClick.AddListener(onClick);

@@ -8,6 +8,8 @@ public class ShopTests
 {
     private static ItemInfor Owned(int id) => GameManager.ins.itemInfors.Find(s => s.id == id);
 
+    private static string Sounds(Scene scene) => scene.Screen().Split('\n').First(l => l.StartsWith("sounds")).TrimEnd();
+
     private static string[] ItemList() => ItemPooler.ins.poolers[PoolType.ShopItem].Where(g => g.activeSelf).Select(g => g.name).ToArray();
 
     [Fact]
@@ -99,8 +101,10 @@ public class ShopTests
         scene.Run("tap No");
         Assert.False(ShopManager.ins.buyPopup.activeSelf);
         Assert.Equal(120, game.GetCoin());
+        Assert.Equal("sounds since last screen: BtnClick BtnClick BtnClick", Sounds(scene));
         scene.Run("tap BuyItem");
         scene.Run("tap Yes");
+        Assert.Equal("sounds since last screen: BtnClick BtnClick", Sounds(scene));
         scene.Run("tap WeaponTab");
         scene.Run("tap BuyItem");
         scene.Run("tap Yes");
@@ -141,6 +145,9 @@ public class ShopTests
         Complete("VipPack");
         Assert.Equal(6000, game.GetCoin());
         scene.Run("tap BackToShop");
+        string shop = scene.Screen();
+        Assert.DoesNotContain("PackShop", shop);
+        Assert.Contains("SkinShop", shop);
         scene.Run("tap Gems");
         Complete("Gems100");
         Assert.Equal(150, game.GetGem());
