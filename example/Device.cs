@@ -175,6 +175,10 @@ public partial class Scene
             {
                 text.AppendLine("preview playing " + go.GetComponent<Animator>().LastTrigger);
             }
+            else if (go.GetComponent<PlayerController>() != null && go.activeInHierarchy)
+            {
+                text.AppendLine("list preview playing " + go.GetComponent<Animator>().LastTrigger);
+            }
         }
         var music = new List<string>();
         foreach (var go in Engine.SceneObjects())

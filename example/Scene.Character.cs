@@ -6,8 +6,8 @@ using UnityEngine.UI;
 public partial class Scene
 {
     /// <summary>
-    /// The character screen: the preview fighter that plays combos, a button for each of a few
-    /// combos, and the combo list with its play button.
+    /// The character screen: the preview fighter that plays a button's combo or a random one, a
+    /// button for each of a few combos, and the combo list with its play button and fighter.
     /// </summary>
     private void CreateCharacter(UIManager ui)
     {
@@ -20,18 +20,21 @@ public partial class Scene
         show.comboData = combos;
         show.prefix = "Is";
         show.isCenterMap = true;
-        var anim = Add<AnimationDelegate>(preview);
-        anim.skeleAnim = show.graphic;
-        anim.animator = show.animator;
-        anim.skillState = Add<SkillState>(preview);
-        anim.rightHand = HitPoint(preview, "RightHand", 0, 0);
-        anim.leftHand = HitPoint(preview, "LeftHand", 0, 0);
-        anim.leg = HitPoint(preview, "LegHit", 0, 0);
+        // The list plays on a fighter of its own: two scripts that each end a clip would set two
+        // triggers on one Animator when a clip completes.
+        var listPreview = Obj("ListPreview", ui.characterUI);
+        var anim = Add<AnimationDelegate>(listPreview);
+        anim.skeleAnim = Add<SkeletonAnimation>(listPreview);
+        anim.animator = Add<Animator>(listPreview);
+        anim.skillState = Add<SkillState>(listPreview);
+        anim.rightHand = HitPoint(listPreview, "RightHand", 0, 0);
+        anim.leftHand = HitPoint(listPreview, "LeftHand", 0, 0);
+        anim.leg = HitPoint(listPreview, "LegHit", 0, 0);
         // The preview strikes no one: its hit points' Attack scripts are switched off.
         anim.rightHand.enabled = anim.leftHand.enabled = anim.leg.enabled = false;
         // Opening the screen hooks the preview's animation events, so its combos end and chain.
         ui.homePageUI.transform.Find("Character").GetComponent<Button>().onClick.AddPersistentListener(anim, "ChangeEvent");
-        var controller = Add<PlayerController>(preview);
+        var controller = Add<PlayerController>(listPreview);
         controller.comboData = combos;
         controller.animDelegate = anim;
 

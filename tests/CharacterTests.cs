@@ -19,17 +19,18 @@ public class CharacterTests
         Assert.Equal("IsPunch", preview.LastTrigger);
         scene.Wait(0.6f);
 
-        // The list's button plays the entry under the pointer, each time it is tapped.
+        // The list's button plays the entry under the pointer on the list's fighter, each time it is tapped.
+        var listPreview = scene.FindActive<Animator>("ListPreview");
         scene.Run("scroll ComboList 0.4");
         scene.Run("tap PlayCombo");
-        Assert.Equal("Is_forward1", preview.LastTrigger);
+        Assert.Equal("Is_forward1", listPreview.LastTrigger);
         scene.Wait(0.6f);
-        Assert.Equal("IsIdle", preview.LastTrigger);
+        Assert.Equal("IsIdle", listPreview.LastTrigger);
         scene.Run("scroll ComboList 0.6");
         scene.Run("tap PlayCombo");
-        Assert.Equal("IsJump", preview.LastTrigger);
+        Assert.Equal("IsJump", listPreview.LastTrigger);
         scene.Wait(0.6f);
-        Assert.Equal("IsIdle", preview.LastTrigger);
+        Assert.Equal("IsIdle", listPreview.LastTrigger);
 
         // A random combo comes 3.5 to 5 s after the last one (the first played on opening).
         while (preview.LastTrigger == "IsIdle" && Time.time - opened < 6)
@@ -65,13 +66,15 @@ public class CharacterTests
         scene.Wait(0.5f);
         Assert.Equal("IsIdle", preview.LastTrigger);
 
-        // The double move used up its follow-up: a plain forward attack from the list stays single.
-        scene.Run("scroll ComboList 0.4");
+        // The list's entry 4 (Forward, Forward) chains the same way on the list's fighter.
+        var listPreview = scene.FindActive<Animator>("ListPreview");
+        scene.Run("scroll ComboList 0.2667");
         scene.Run("tap PlayCombo");
-        scene.Wait(0.3f);
-        Assert.Equal("Is_forward1", preview.LastTrigger);
-        scene.Wait(0.3f);
-        Assert.Equal("IsIdle", preview.LastTrigger);
+        Assert.Equal("Is_move_forward1", listPreview.LastTrigger);
+        scene.Wait(0.55f);
+        Assert.Equal("DoubleMoveForward", listPreview.LastTrigger);
+        scene.Wait(0.5f);
+        Assert.Equal("IsIdle", listPreview.LastTrigger);
         Assert.Empty(Engine.Errors);
     }
 }
