@@ -30,9 +30,9 @@ public partial class Scene
         anim.rightHand = HitPoint(listPreview, "RightHand", 0, 0);
         anim.leftHand = HitPoint(listPreview, "LeftHand", 0, 0);
         anim.leg = HitPoint(listPreview, "LegHit", 0, 0);
-        // The preview strikes no one: its hit points' Attack scripts are switched off.
+        // The list's fighter strikes no one: its hit points' Attack scripts are switched off.
         anim.rightHand.enabled = anim.leftHand.enabled = anim.leg.enabled = false;
-        // Opening the screen hooks the preview's animation events, so its combos end and chain.
+        // Opening the screen hooks the list fighter's animation events, so its combos end and chain.
         ui.homePageUI.transform.Find("Character").GetComponent<Button>().onClick.AddPersistentListener(anim, "ChangeEvent");
         var controller = Add<PlayerController>(listPreview);
         controller.comboData = combos;
