@@ -100,8 +100,9 @@ public partial class Scene
         var waitAnim = Add<Animation>(wait);
         waitAnim.AddClip("WaitToFight", 1.5f, new AnimationEvent(1.5f, "OnEndWaitForFight"));
 
-        // Clips last 0.5 s, but a knock-down and getting up take longer.
-        Animator.Lengths["IsJumpHit"] = 1.5f;
+        // Clips last 0.5 s, but a knock-down and getting up take longer than the AI's cycle (a clip
+        // and timeWaitCombo), so its next blow falls on a fighter still down.
+        Animator.Lengths["IsJumpHit"] = 2f;
         playerPrefab = Fighter<Player>("Player", "Player", -0.6f, 1f, CharacterType.Player);
         playerPrefab.GetComponent<Player>().skins = weapons;
         Add<GetCommandInput>(playerPrefab);

@@ -75,7 +75,7 @@ public class FightTests
             player.anim.animator.SetTrigger(trigger);
             scene.Wait(0.3f);
             reaction = enemy.anim.animator.LastTrigger;
-            scene.Wait(1.2f);
+            scene.Wait(1.8f);
             return before - enemy.curHealth;
         }
 
@@ -198,5 +198,25 @@ public class FightTests
         }
         Assert.Equal(new[] { 66f, 84f }, blows.Select(b => (float)System.Math.Round(b, 3)));
         Assert.False(GameController.ins.isFirstStrike);
+    }
+
+    [Fact]
+    public void AKnockedDownPlayerGetsUpAndFightsBack()
+    {
+        var scene = Fight(out var player, out var enemy);
+        for (int i = 0; i < 100 && player.anim.animator.LastTrigger != "IsJumpHit"; i++)
+        {
+            scene.Wait(0.1f);
+        }
+        Assert.Equal("IsJumpHit", player.anim.animator.LastTrigger);
+        var played = new HashSet<string>();
+        for (int i = 0; i < 150; i++)
+        {
+            scene.Run("key J");
+            scene.Wait(0.1f);
+            played.Add(player.anim.animator.LastTrigger);
+        }
+        Assert.Contains("IsPunch", played);
+        Assert.True(enemy.curHealth < enemy.maxHealth);
     }
 }
