@@ -56,8 +56,8 @@ public class Enemy : Entity
 			levelInfor = JsonUtility.FromJson<LevelInfor>(Resources.Load<TextAsset>("SurvivalLevel/Level" + (levelIndex + 1)).text);
 			GameController.ins.coinGetInLevel += levelInfor.coinPrize;
 			break;
-		// BossMode loads nothing, which leaves levelInfor null for the steps below.
 		case GameMode.BossMode:
+			levelInfor = JsonUtility.FromJson<LevelInfor>(Resources.Load<TextAsset>("BossLevel/Level" + (levelIndex + 1)).text);
 			break;
 		default:
 			throw new System.ArgumentOutOfRangeException(nameof(mode), mode, null);

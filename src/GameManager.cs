@@ -124,7 +124,6 @@ public class GameManager : MonoBehaviour
         set => PlayerPrefs.SetInt(WIN_CAMPAIGN_3_STAR, value);
     }
 
-    [SerializeField]
     public int UpgradeCount
     {
         get => PlayerPrefs.GetInt(UPGRADE_COUNT);

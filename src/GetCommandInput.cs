@@ -22,6 +22,7 @@ public class GetCommandInput : MonoBehaviour
     /// Holding Punch or Kick adds only one command until that button is released.
     /// </summary>
     private Command lastATInput = Command.None;
+    private Command lastKickInput = Command.None;
     private bool isCanPlayNextAnim;
     private SkillState skillState;
     private PlayerController controller;
@@ -428,7 +429,7 @@ public class GetCommandInput : MonoBehaviour
 
         }
 
-        // Each button press adds one command. GetButtonUp resets lastATInput so the button can
+        // Each button press adds one command. GetButtonUp resets that button's latch so it can
         // fire again.
         if (ETCInput.GetButton("Punch"))
         {
@@ -444,15 +445,15 @@ public class GetCommandInput : MonoBehaviour
         }
         if (ETCInput.GetButton("Kick"))
         {
-            if (lastATInput != Command.Kick)
+            if (lastKickInput != Command.Kick)
             {
                 coms.Add(Command.Kick);
-                lastATInput = Command.Kick;
+                lastKickInput = Command.Kick;
             }
         }
         else if (ETCInput.GetButtonUp("Kick"))
         {
-            lastATInput = Command.None;
+            lastKickInput = Command.None;
         }
 
     }

@@ -124,7 +124,10 @@ public class ItemPooler : MonoBehaviour
 			List<GameObject> list = poolers[type];
 			foreach (GameObject item in list)
 			{
-				item.SetActive(false);
+				if (item != null)
+				{
+					item.SetActive(false);
+				}
 			}
 		}
 	}

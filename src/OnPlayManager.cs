@@ -410,14 +410,11 @@ public class OnPlayManager : MonoBehaviour
                 }
 
                 bossHealthCoroutine = StartCoroutine(BossHealthControl(amount, CharacterType.Boss));
+                lastAmount = amount;
                 break;
             default:
                 break;
         }
-
-        // This runs for every type, so a player or enemy update also moves the boss bar's starting
-        // point.
-        lastAmount = amount;
     }
 
     public float GetPercentHealth()

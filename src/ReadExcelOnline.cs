@@ -54,12 +54,17 @@ public class ReadExcelOnline
 
     /// <summary>
     /// Blocks the calling thread until the download finishes, then hands the text to the callback
-    /// on that same thread.
+    /// on that same thread. A failed download is logged and the callback is not called.
     /// </summary>
     public static void LoadWebClient3(string id, Action<string> callBack)
     {
         var www = new WWW(id);
         while (!www.isDone) { www.MoveNext(); }
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            Debug.LogError(www.error);
+            return;
+        }
         Debug.Log(www.text);
         callBack.Invoke(www.text);
     }

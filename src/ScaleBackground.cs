@@ -13,7 +13,7 @@ public class ScaleBackground : MonoBehaviour
 
         var trans = bg.transform;
         Vector3 newScale = trans.localScale;
-        newScale = new Vector3( newScale.x * scaleX, newScale.y * scaleY);
+        newScale = new Vector3( newScale.x * scaleX, newScale.y * scaleY, newScale.z);
 
         trans.localScale = newScale;
     }

@@ -73,6 +73,7 @@ public class UIManager : MonoBehaviour
         dailyQuest.SetActive(false);
         freeRewardUI.SetActive(false);
         bossMode.SetActive(false);
+        survivalMode.SetActive(false);
     }
 
     public void ShowInventory()

@@ -85,7 +85,16 @@ public class BossTests
         Assert.Equal(bar.bossHealthColors[3], bar.bossHealthBar2.color);
         Assert.Equal(1, bar.bossHealthBar2.fillAmount);
 
-        Hurt(scene, 0.4f);
+        // A blow to the player between two to the boss leaves the boss bar where it was.
+        Player().TakenDamageBody(50);
+        scene.Wait(0.5f);
+        Boss().TakenDamageBody(Boss().maxHealth * 0.1f);
+        scene.Wait(Scene.Frame);
+        Assert.Equal(bar.bossHealthColors[2], bar.bossHealthBar1.color);
+        Assert.InRange(bar.bossHealthBar1.fillAmount, 0, 0.5f);
+        scene.Wait(0.5f);
+
+        Hurt(scene, 0.3f);
         Assert.Equal(bar.bossHealthColors[4], bar.bossHealthBar1.color);
         Assert.Equal(0.5f, bar.bossHealthBar1.fillAmount, 3);
         Assert.Equal(0, bar.bossHealthBar2.fillAmount);

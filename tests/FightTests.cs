@@ -201,6 +201,27 @@ public class FightTests
     }
 
     [Fact]
+    public void HeldPunchAndKickButtonsQueueOneBlowEach()
+    {
+        var scene = global::Scene.Build(Start.NewSave(), 1, true);
+        scene.Wait(2.1f);
+        scene.Run("tap Campaign");
+        scene.Run("tap Stage 1");
+        scene.Run("tap Level1");
+        scene.Wait(3.5f);
+        var input = GameController.ins.playerCache.GetComponent<GetCommandInput>();
+        ETCInput.SetButton("Punch", true);
+        ETCInput.SetButton("Kick", true);
+        int queued = 0;
+        for (int i = 0, last = input.coms.Count; i < 60; i++, last = input.coms.Count)
+        {
+            scene.Wait(Scene.Frame);
+            queued += System.Math.Max(0, input.coms.Count - last);
+        }
+        Assert.Equal(2, queued);
+    }
+
+    [Fact]
     public void AKnockedDownPlayerGetsUpAndFightsBack()
     {
         var scene = Fight(out var player, out var enemy);

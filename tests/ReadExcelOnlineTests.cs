@@ -19,10 +19,11 @@ public class ReadExcelOnlineTests
         server.Start();
         Task.Run(() =>
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 3; i++)
             {
                 var c = server.GetContext();
                 var q = c.Request.QueryString;
+                c.Response.StatusCode = q["key"] == "missing" ? 404 : 200;
                 var csv = q["key"] == "K" && q["gid"] == "1" ? "Name,Hp\r\nPunch,10\r\nEnd,\r\nKick,20" : "A,1\nB,2";
                 var body = Encoding.UTF8.GetBytes(csv);
                 c.Response.OutputStream.Write(body, 0, body.Length);
@@ -40,6 +41,11 @@ public class ReadExcelOnlineTests
 
             ReadExcelOnline.GetTable("K", "2", t => table = t);
             Assert.Equal(new[] { new List<string> { "A", "1" }, new List<string> { "B", "2" } }, table);
+
+            // A sheet that cannot be had hands nothing on.
+            table = null;
+            ReadExcelOnline.GetTable("missing", "0", t => table = t);
+            Assert.Null(table);
         }
         finally
         {

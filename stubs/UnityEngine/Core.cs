@@ -308,6 +308,7 @@ namespace UnityEngine
     }
 
     // Inspector attributes: markers only (SerializeField also decides what JsonUtility writes).
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
     public sealed class HideInInspector : Attribute { }
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }

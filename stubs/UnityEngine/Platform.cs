@@ -143,7 +143,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Downloads in the constructor (file:// read from disk); isDone is then true.</summary>
+    /// <summary>Downloads in the constructor (file:// read from disk); isDone is then true. A failed
+    /// download or an HTTP error status sets error, as Unity's does.</summary>
     public class WWW
     {
         private static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
@@ -159,15 +160,18 @@ namespace UnityEngine
                 {
                     using var response = http.GetAsync(url).GetAwaiter().GetResult();
                     text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+                    if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                error = e.Message;
             }
             isDone = true;
         }
 
         public string text { get; }
+        public string error { get; }
         public bool isDone { get; }
         public bool MoveNext() => !isDone;
     }
