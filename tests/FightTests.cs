@@ -5,9 +5,9 @@ using Xunit;
 
 public class FightTests
 {
-    private static Scene Fight(out Player player, out Enemy enemy)
+    private static Scene Fight(out Player player, out Enemy enemy, bool android = false)
     {
-        var scene = Start.Scene();
+        var scene = Start.Scene(android: android);
         scene.Run("tap Campaign");
         scene.Run("tap Stage 1");
         scene.Run("tap Level1");
@@ -203,12 +203,7 @@ public class FightTests
     [Fact]
     public void HeldPunchAndKickButtonsQueueOneBlowEach()
     {
-        var scene = global::Scene.Build(Start.NewSave(), 1, true);
-        scene.Wait(2.1f);
-        scene.Run("tap Campaign");
-        scene.Run("tap Stage 1");
-        scene.Run("tap Level1");
-        scene.Wait(3.5f);
+        var scene = Fight(out _, out _, android: true);
         var input = GameController.ins.playerCache.GetComponent<GetCommandInput>();
         ETCInput.SetButton("Punch", true);
         ETCInput.SetButton("Kick", true);
